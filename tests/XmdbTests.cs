@@ -49,12 +49,14 @@ namespace qualavik.Tests
 		public void OrganisesByArtistAndAlbum ()
 		{
 			MakeSource();
+			Mp3("src/d.mp3", "Three", "Third", null);
 			Run(strRoot + "/src", strRoot + "/dst");
+			Assert.True(File.Exists(strRoot + "/dst/Third/Three -  (Third).mp3"));
 			string strAlbum = strRoot + "/dst/A/Abba/First/";
 			Assert.True(File.Exists(strAlbum + "One - Abba (First).mp3"));
 			Assert.True(File.Exists(strAlbum + "One - Abba (First)_0.mp3"));
 			Assert.True(File.Exists(strRoot + "/dst/Q/Queen/Second/Two - Queen (Second).mp3"));
-			Assert.Equal(3, Directory.GetFiles(strRoot + "/dst", "*", SearchOption.AllDirectories).Length);
+			Assert.Equal(4, Directory.GetFiles(strRoot + "/dst", "*", SearchOption.AllDirectories).Length);
 		}
 
 		[Fact]

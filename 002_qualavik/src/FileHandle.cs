@@ -21,7 +21,7 @@ namespace qualavik
 				if (file.EndsWith(".mp3"))
 				{
 					id3Obj.Path = file;
-					string str = strTarget + id3Obj.Artists[0] + "/" + id3Obj.Artists + "/" + id3Obj.Album + "/";
+					string str = strTarget + id3Obj.Artists.Substring(0, Math.Min(1, id3Obj.Artists.Length)) + "/" + id3Obj.Artists + "/" + id3Obj.Album + "/";
 					string track = id3Obj.Title + " - " + id3Obj.Artists + " (" + id3Obj.Album + ").mp3";
 					// Skips any file whose tag-built path would resolve outside the target, such
 					// as a tag containing "..".
