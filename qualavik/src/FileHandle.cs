@@ -21,18 +21,18 @@ namespace qualavik
 				if (file.EndsWith(".mp3"))
 				{
 					id3Obj.Path = file;
-					string str = strTarget + id3Obj.Artists.Substring(0, Math.Min(1, id3Obj.Artists.Length)) + "/" + id3Obj.Artists + "/" + id3Obj.Album + "/";
+					string strDir = strTarget + id3Obj.Artists.Substring(0, Math.Min(1, id3Obj.Artists.Length)) + "/" + id3Obj.Artists + "/" + id3Obj.Album + "/";
 					string track = id3Obj.Title + " - " + id3Obj.Artists + " (" + id3Obj.Album + ").mp3";
 					// Skips any file whose tag-built path would resolve outside the target, such
 					// as a tag containing "..".
-					if (!IsWithin(strTarget, str) || !IsWithin(strTarget, str + track))
+					if (!IsWithin(strTarget, strDir) || !IsWithin(strTarget, strDir + track))
 						continue;
 					if (!bTest)
-						Directory.CreateDirectory (str);
+						Directory.CreateDirectory (strDir);
 					int iTick = 0;
 					// Appends _0, _1 and so on until the name is free; in test mode directories
 					// are not created, so this only sees existing files.
-					while (File.Exists(str + track))
+					while (File.Exists(strDir + track))
 					{
 						track = id3Obj.Title + " - " + id3Obj.Artists + " (" + id3Obj.Album + ")_" + iTick + ".mp3" ;
 						iTick++;
@@ -41,11 +41,11 @@ namespace qualavik
 					if (!bTest)
 					{
 						spn.Spin();
-						File.Copy (file, str + track);
+						File.Copy (file, strDir + track);
 					}
 					else
 					{
-						Console.WriteLine("{0}\n==>{1}", file, str + track );
+						Console.WriteLine("{0}\n==>{1}", file, strDir + track );
 					}
 				}
 			}
